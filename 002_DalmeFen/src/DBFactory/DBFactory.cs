@@ -1,0 +1,26 @@
+using System.Data;
+using FirebirdSql.Data.FirebirdClient;
+using System.Data.OleDb;
+
+namespace DalmeFen
+{
+    class DBFactory
+    {
+        internal static IDbConnection BuildACDBCon()
+        {
+            string strConnString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=E:\\Work\\ZENNOTIAPerformance\\DataBase\\CCGDB.mdb";
+            return new OleDbConnection(strConnString);
+        }
+
+        internal static IDbConnection BuildFBCBConn()
+        {
+            string dbFile = @"E:\Work\ZENNOTIAPerformance\DataBase\CCGDB.FDB";
+            FbConnectionStringBuilder strBuilder = new FbConnectionStringBuilder();
+            strBuilder.UserID = "test";
+            strBuilder.Password = "<password>";
+            strBuilder.Database = dbFile;
+            string strConnString = strBuilder.ToString();
+            return new FbConnection(strConnString);
+        }
+    }
+}
