@@ -8,13 +8,14 @@ namespace DalmeFen
     {
         internal static IDbConnection BuildACDBCon()
         {
-            string strConnString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=E:\\Work\\ZENNOTIAPerformance\\DataBase\\CCGDB.mdb";
+            string dbFile = System.Environment.GetEnvironmentVariable("DALMEFEN_AC_DB") ?? "E:\\Work\\ZENNOTIAPerformance\\DataBase\\CCGDB.mdb";
+            string strConnString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dbFile;
             return new OleDbConnection(strConnString);
         }
 
         internal static IDbConnection BuildFBCBConn()
         {
-            string dbFile = @"E:\Work\ZENNOTIAPerformance\DataBase\CCGDB.FDB";
+            string dbFile = System.Environment.GetEnvironmentVariable("DALMEFEN_FB_DB") ?? @"E:\Work\ZENNOTIAPerformance\DataBase\CCGDB.FDB";
             FbConnectionStringBuilder strBuilder = new FbConnectionStringBuilder();
             strBuilder.UserID = "test";
             strBuilder.Password = "<password>";

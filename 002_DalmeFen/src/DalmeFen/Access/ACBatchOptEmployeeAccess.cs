@@ -1,6 +1,5 @@
 namespace DalmeFen {
     using DalmeFen.Entity;
-    using DalmeFen.Utilly;
     using System;
     using System.Collections.Generic;
     using System.Data;

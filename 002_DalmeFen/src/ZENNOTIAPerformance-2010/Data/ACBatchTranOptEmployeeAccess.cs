@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DalmeFen.Entity;
 using System.Data;
 using System.Data.OleDb;
-using DalmeFen.Interface;
 
 namespace DalmeFen
 {
