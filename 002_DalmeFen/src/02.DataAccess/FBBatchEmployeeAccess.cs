@@ -165,7 +165,7 @@ namespace DalmeFen
                 IDbCommand cmd = DbConnect.CreateCommand();
                 cmd.CommandType = CommandType.Text;
 
-                cmd.CommandText = "DELETE FROM employeeinfo WHERE EId < @Count";
+                cmd.CommandText = "DELETE FROM employeeinfo WHERE EId <= @Count";
                 cmd.Parameters.Add(new FbParameter("@Count", employees.Count));
 
                 cmd.ExecuteNonQuery();

@@ -170,7 +170,21 @@ namespace DalmeFen
 
         public void Deletes(IList<EmployeeInfo> employees)
         {
+            using (IDbConnection conn = this.DbConnect)
+            {
+                conn.Open();
+                IDbCommand cmd = DbConnect.CreateCommand();
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = "DELETE FROM employeeinfo WHERE EId = @EId";
+                cmd.Parameters.Add(new FbParameter("@EId", FbDbType.Integer, 1000000, "EId"));
+                cmd.Prepare();
 
+                for (int i = 1; i <= employees.Count; i++)
+                {
+                    cmd.Parameters["@EId"] = new FbParameter("@EId", i);
+                    cmd.ExecuteNonQuery();
+                }
+            }
         }
     }
 }

@@ -168,6 +168,24 @@ namespace DalmeFen {
         }
         
         public void Deletes(IList<EmployeeInfo> employees) {
+            IDbConnection conn = this.DbConnect;
+            try {
+                this.DbConnect.Open();
+                IDbCommand cmd = this.DbConnect.CreateCommand();
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = "DELETE FROM employeeinfo WHERE EId = @EId";
+                cmd.Parameters.Add(new OleDbParameter("@EId", OleDbType.Integer, 1000000, "EId"));
+                cmd.Prepare();
+                for (int eid = 1; eid <= employees.Count; eid++) {
+                    cmd.Parameters["@EId"] = new OleDbParameter("@EId", eid);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            finally {
+                if ((conn != null)) {
+                    conn.Dispose();
+                }
+            }
         }
     }
 }

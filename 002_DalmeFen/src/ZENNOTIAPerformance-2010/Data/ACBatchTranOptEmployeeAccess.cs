@@ -224,6 +224,43 @@ namespace DalmeFen
 
         public void Deletes(IList<EmployeeInfo> employees)
         {
+            using (IDbConnection conn = DbConnect)
+            {
+                #region 变量声明
+                IDbTransaction trans;
+                IDbCommand cmd;
+                #endregion
+
+                #region 事物与命令等变量
+                conn.Open();
+                trans = conn.BeginTransaction();
+                cmd = conn.CreateCommand();
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = "DELETE FROM employeeinfo WHERE EId = @EId";
+                cmd.Parameters.Add(new OleDbParameter("@EId", OleDbType.Integer, 1000000, "EId"));
+                cmd.Transaction = trans;
+                cmd.Prepare();
+                #endregion
+
+                try
+                {
+                    #region 数据库操作
+                    for (int eid = 1; eid <= employees.Count; eid++)
+                    {
+                        cmd.Parameters["@EId"] = new OleDbParameter("@EId", eid);
+                        cmd.ExecuteNonQuery();
+                    }
+                    #endregion
+
+                    #region 提交与回滚
+                    trans.Commit();
+                    #endregion
+                }
+                catch
+                {
+                    trans.Rollback();
+                }
+            }
         }
     }
 }

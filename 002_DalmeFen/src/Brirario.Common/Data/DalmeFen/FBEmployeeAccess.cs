@@ -175,7 +175,7 @@ namespace DalmeFen
 
                 cmd.Parameters.Add(new FbParameter("@Eid", employeeId));
 
-                IDataReader reader = cmd.ExecuteReader();
+                int i = cmd.ExecuteNonQuery();
             }
         }
 

@@ -233,6 +233,35 @@ namespace DalmeFen
         
         public void  Deletes(IList<EmployeeInfo> employees)
         {
+            try
+            {
+                DbConnect.Open();
+                IDbTransaction dbempTran = DbConnect.BeginTransaction();
+                IDbCommand dbempCmd = DbConnect.CreateCommand();
+                dbempCmd.CommandType = CommandType.Text;
+                dbempCmd.CommandText = @"DELETE FROM employeeinfo WHERE EId = @EId";
+                dbempCmd.Parameters.Add(new FbParameter("@EId", FbDbType.Integer, 1000000, "EId"));
+                dbempCmd.Transaction = dbempTran;
+                dbempCmd.Prepare();
+                try
+                {
+                    for (int eid = 1; eid <= employees.Count; eid++)
+                    {
+                        dbempCmd.Parameters["@EId"] = new FbParameter("@EId", eid);
+                        int i = dbempCmd.ExecuteNonQuery();
+                    }
+                    dbempTran.Commit();//实施
+                }
+                catch
+                {
+                    dbempTran.Rollback();
+                }
+            }
+            finally
+            {
+                if (DbConnect != null)
+                    DbConnect.Dispose();
+            }
         }
 
 	#endregion 方法部分

@@ -144,7 +144,7 @@ namespace DalmeFen
                 conn.Open();
                 IDbCommand cmd = conn.CreateCommand();
                 cmd.CommandType = CommandType.Text;
-                cmd.CommandText = string.Format(@"DELETE FROM employeeinfo WHERE EId < {0}", employees.Count);
+                cmd.CommandText = string.Format(@"DELETE FROM employeeinfo WHERE EId <= {0}", employees.Count);
                 cmd.ExecuteNonQuery();
             }
         }
