@@ -63,6 +63,15 @@ namespace TestZENNOTIAPerformance
                 .Select(r => r[0] + ":" + r[1] + ":" + r[2]).ToArray();
         }
 
+        /// <summary>
+        /// The stored birthdays' dates, by EId.
+        /// </summary>
+        private static DateTime[] Birthdays(bool fb)
+        {
+            return Run(fb, "SELECT EBirthday FROM employeeinfo ORDER BY EId").Rows.Cast<DataRow>()
+                .Select(r => Convert.ToDateTime(r[0]).Date).ToArray();
+        }
+
         private static string[] Names(DataTable table)
         {
             return table.Rows.Cast<DataRow>().Select(r => (string)r["EName"]).OrderBy(n => n, StringComparer.Ordinal).ToArray();
@@ -80,8 +89,10 @@ namespace TestZENNOTIAPerformance
 
             second.EName = "M1";
             second.ETelephone = "T1";
+            second.EBirthday = new DateTime(2000, 1, 1);
             dbOp().Modify(second);
             CollectionAssert.AreEqual(new[] { "1:Name0:Tel0", "2:M1:T1" }, Stored(fb));
+            CollectionAssert.AreEqual(new[] { first.EBirthday.Date, second.EBirthday }, Birthdays(fb));
 
             Assert.IsNull(dbOp().QueryById(null));
             dbOp().Delete(1);
@@ -102,9 +113,11 @@ namespace TestZENNOTIAPerformance
                 changes[i].EId = 3 - i;
                 changes[i].EName = "M" + i;
                 changes[i].ETelephone = "T" + i;
+                changes[i].EBirthday = new DateTime(2000, 1, 1);
             }
             dbOp().Modifys(changes);
             CollectionAssert.AreEqual(modified, Stored(fb));
+            CollectionAssert.AreEquivalent(new[] { lstInfo[0].EBirthday.Date, changes[0].EBirthday, changes[0].EBirthday }, Birthdays(fb));
 
             dbOp().Deletes(changes);
             CollectionAssert.AreEqual(new[] { modified[2] }, Stored(fb));

@@ -82,7 +82,7 @@ namespace DalmeFen
                     cmd.Parameters.Add(new FbParameter("@ECompany", item.ECompany));
                     cmd.Parameters.Add(new FbParameter("@EAge", item.EAge));
                     cmd.Parameters.Add(new FbParameter("@ESchool", item.ESchool));
-                    cmd.Parameters.Add(new FbParameter("@EBirthday", DBNull.Value));
+                    cmd.Parameters.Add(new FbParameter("@EBirthday", item.EBirthday));
                     cmd.Parameters.Add(new FbParameter("@EFavourate", item.EFavourate));
                     cmd.Parameters.Add(new FbParameter("@IsMVP", Convert.ToInt16(item.IsMVP)));
                     cmd.Parameters.Add(new FbParameter("@ELevel", item.ELevel));
@@ -135,7 +135,7 @@ namespace DalmeFen
                     cmd.Parameters.Add(new FbParameter("@ECompany", item.ECompany));
                     cmd.Parameters.Add(new FbParameter("@EAge", item.EAge));
                     cmd.Parameters.Add(new FbParameter("@ESchool", item.ESchool));
-                    cmd.Parameters.Add(new FbParameter("@EBirthday", DBNull.Value));
+                    cmd.Parameters.Add(new FbParameter("@EBirthday", item.EBirthday));
                     cmd.Parameters.Add(new FbParameter("@EFavourate", item.EFavourate));
                     cmd.Parameters.Add(new FbParameter("@IsMVP", Convert.ToInt16(item.IsMVP)));
                     cmd.Parameters.Add(new FbParameter("@ELevel", item.ELevel));

@@ -96,7 +96,7 @@ namespace DalmeFen
                     cmd.Parameters["@ECompany"] = new FbParameter("@ECompany", info.ECompany);
                     cmd.Parameters["@EAge"] = new FbParameter("@EAge", info.EAge);
                     cmd.Parameters["@ESchool"] = new FbParameter("@ESchool", info.ESchool);
-                    cmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", DBNull.Value);
+                    cmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", info.EBirthday);
                     cmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", info.EFavourate);
                     cmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(info.IsMVP));
                     cmd.Parameters["@ELevel"] = new FbParameter("@ELevel", info.ELevel);
@@ -156,7 +156,7 @@ namespace DalmeFen
                     cmd.Parameters["@ECompany"] = new FbParameter("@ECompany", info.ECompany);
                     cmd.Parameters["@EAge"] = new FbParameter("@EAge", info.EAge);
                     cmd.Parameters["@ESchool"] = new FbParameter("@ESchool", info.ESchool);
-                    cmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", DBNull.Value);
+                    cmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", info.EBirthday);
                     cmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", info.EFavourate);
                     cmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(info.IsMVP));
                     cmd.Parameters["@ELevel"] = new FbParameter("@ELevel", info.ELevel);

@@ -65,7 +65,7 @@ namespace DalmeFen {
                 command.Parameters.Add(new OleDbParameter("@ECompany", employee.ECompany));
                 command.Parameters.Add(new OleDbParameter("@EAge", employee.EAge));
                 command.Parameters.Add(new OleDbParameter("@ESchool", employee.ESchool));
-                command.Parameters.Add(new OleDbParameter("@EBirthday", DBNull.Value));
+                command.Parameters.Add(new OleDbParameter("@EBirthday", employee.EBirthday));
                 command.Parameters.Add(new OleDbParameter("@EFavourate", employee.EFavourate));
                 command.Parameters.Add(new OleDbParameter("@IsMVP", Convert.ToInt16(employee.IsMVP)));
                 command.Parameters.Add(new OleDbParameter("@ELevel", employee.ELevel));
@@ -102,7 +102,7 @@ namespace DalmeFen {
                 command.Parameters.Add(new OleDbParameter("@ECompany", employee.ECompany));
                 command.Parameters.Add(new OleDbParameter("@EAge", employee.EAge));
                 command.Parameters.Add(new OleDbParameter("@ESchool", employee.ESchool));
-                command.Parameters.Add(new OleDbParameter("@EBirthday", DBNull.Value));
+                command.Parameters.Add(new OleDbParameter("@EBirthday", employee.EBirthday));
                 command.Parameters.Add(new OleDbParameter("@EFavourate", employee.EFavourate));
                 command.Parameters.Add(new OleDbParameter("@IsMVP", Convert.ToInt16(employee.IsMVP)));
                 command.Parameters.Add(new OleDbParameter("@ELevel", employee.ELevel));

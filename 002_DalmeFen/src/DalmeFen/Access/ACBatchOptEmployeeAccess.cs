@@ -91,7 +91,7 @@ namespace DalmeFen {
                     cmd.Parameters["@ECompany"] = new OleDbParameter("@ECompany", employeeparameter.ECompany);
                     cmd.Parameters["@EAge"] = new OleDbParameter("@EAge", employeeparameter.EAge);
                     cmd.Parameters["@ESchool"] = new OleDbParameter("@ESchool", employeeparameter.ESchool);
-                    cmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", DBNull.Value);
+                    cmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", employeeparameter.EBirthday);
                     cmd.Parameters["@EFavourate"] = new OleDbParameter("@EFavourate", employeeparameter.EFavourate);
                     cmd.Parameters["@IsMVP"] = new OleDbParameter("@IsMVP", Convert.ToInt16(employeeparameter.IsMVP));
                     cmd.Parameters["@ELevel"] = new OleDbParameter("@ELevel", employeeparameter.ELevel);
@@ -151,7 +151,7 @@ namespace DalmeFen {
                     cmd.Parameters["@ECompany"] = new OleDbParameter("@ECompany", employeeparameter.ECompany);
                     cmd.Parameters["@EAge"] = new OleDbParameter("@EAge", employeeparameter.EAge);
                     cmd.Parameters["@ESchool"] = new OleDbParameter("@ESchool", employeeparameter.ESchool);
-                    cmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", DBNull.Value);
+                    cmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", employeeparameter.EBirthday);
                     cmd.Parameters["@EFavourate"] = new OleDbParameter("@EFavourate", employeeparameter.EFavourate);
                     cmd.Parameters["@IsMVP"] = new OleDbParameter("@IsMVP", Convert.ToInt16(employeeparameter.IsMVP));
                     cmd.Parameters["@ELevel"] = new OleDbParameter("@ELevel", employeeparameter.ELevel);

@@ -116,7 +116,7 @@ namespace DalmeFen
                         insCmd.Parameters["@ECompany"] = new OleDbParameter("@ECompany", info.ECompany);
                         insCmd.Parameters["@EAge"] = new OleDbParameter("@EAge", info.EAge);
                         insCmd.Parameters["@ESchool"] = new OleDbParameter("@ESchool", info.ESchool);
-                        insCmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", DBNull.Value);
+                        insCmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", info.EBirthday);
                         insCmd.Parameters["@EFavourate"] = new OleDbParameter("@EFavourate", info.EFavourate);
                         insCmd.Parameters["@IsMVP"] = new OleDbParameter("@IsMVP", Convert.ToInt16(info.IsMVP));
                         insCmd.Parameters["@ELevel"] = new OleDbParameter("@ELevel", info.ELevel);
@@ -200,7 +200,7 @@ namespace DalmeFen
                         cmd.Parameters["@ECompany"] = new OleDbParameter("@ECompany", info.ECompany);
                         cmd.Parameters["@EAge"] = new OleDbParameter("@EAge", info.EAge);
                         cmd.Parameters["@ESchool"] = new OleDbParameter("@ESchool", info.ESchool);
-                        cmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", DBNull.Value);
+                        cmd.Parameters["@EBirthday"] = new OleDbParameter("@EBirthday", info.EBirthday);
                         cmd.Parameters["@EFavourate"] = new OleDbParameter("@EFavourate", info.EFavourate);
                         cmd.Parameters["@IsMVP"] = new OleDbParameter("@IsMVP", Convert.ToInt16(info.IsMVP));
                         cmd.Parameters["@ELevel"] = new OleDbParameter("@ELevel", info.ELevel);

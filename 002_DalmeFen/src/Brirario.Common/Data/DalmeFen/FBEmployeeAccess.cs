@@ -100,7 +100,7 @@ namespace DalmeFen
                 cmd.Parameters.Add(new FbParameter("@ECompany", employee.ECompany));
                 cmd.Parameters.Add(new FbParameter("@EAge", employee.EAge));
                 cmd.Parameters.Add(new FbParameter("@ESchool", employee.ESchool));
-                cmd.Parameters.Add(new FbParameter("@EBirthday", DBNull.Value));
+                cmd.Parameters.Add(new FbParameter("@EBirthday", employee.EBirthday));
                 cmd.Parameters.Add(new FbParameter("@EFavourate", employee.EFavourate));
                 cmd.Parameters.Add(new FbParameter("@IsMVP", Convert.ToInt16(employee.IsMVP)));
                 cmd.Parameters.Add(new FbParameter("@ELevel", employee.ELevel));
@@ -147,7 +147,7 @@ namespace DalmeFen
                 cmd.Parameters.Add(new FbParameter("@ECompany", employee.ECompany));
                 cmd.Parameters.Add(new FbParameter("@EAge", employee.EAge));
                 cmd.Parameters.Add(new FbParameter("@ESchool", employee.ESchool));
-                cmd.Parameters.Add(new FbParameter("@EBirthday", DBNull.Value));
+                cmd.Parameters.Add(new FbParameter("@EBirthday", employee.EBirthday));
                 cmd.Parameters.Add(new FbParameter("@EFavourate", employee.EFavourate));
                 cmd.Parameters.Add(new FbParameter("@IsMVP", Convert.ToInt16(employee.IsMVP)));
                 cmd.Parameters.Add(new FbParameter("@ELevel", employee.ELevel));

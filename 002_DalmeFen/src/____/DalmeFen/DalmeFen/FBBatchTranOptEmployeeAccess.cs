@@ -121,7 +121,7 @@ namespace DalmeFen
                             dbempCmd.Parameters["@ECompany"] = new FbParameter("@ECompany", mm.ECompany);
                             dbempCmd.Parameters["@EAge"] = new FbParameter("@EAge", mm.EAge);
                             dbempCmd.Parameters["@ESchool"] = new FbParameter("@ESchool", mm.ESchool);
-                            dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", DBNull.Value);
+                            dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", mm.EBirthday);
                             dbempCmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", mm.EFavourate);
                             dbempCmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(mm.IsMVP));
                             dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", mm.ELevel);
@@ -203,7 +203,7 @@ namespace DalmeFen
                         dbempCmd.Parameters["@ECompany"] = new FbParameter("@ECompany", mm.ECompany);
                         dbempCmd.Parameters["@EAge"] = new FbParameter("@EAge", mm.EAge);
                         dbempCmd.Parameters["@ESchool"] = new FbParameter("@ESchool", mm.ESchool);
-                        dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", DBNull.Value);
+                        dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", mm.EBirthday);
                         dbempCmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", mm.EFavourate);
                         dbempCmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(mm.IsMVP));
                         dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", mm.ELevel);

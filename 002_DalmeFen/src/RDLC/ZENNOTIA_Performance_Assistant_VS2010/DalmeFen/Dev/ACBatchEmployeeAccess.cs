@@ -80,7 +80,7 @@ namespace DalmeFen
                     cmd.Parameters.Add(new OleDbParameter("@ECompany", emp.ECompany));
                     cmd.Parameters.Add(new OleDbParameter("@EAge", emp.EAge));
                     cmd.Parameters.Add(new OleDbParameter("@ESchool", emp.ESchool));
-                    cmd.Parameters.Add(new OleDbParameter("@EBirthday", DBNull.Value));
+                    cmd.Parameters.Add(new OleDbParameter("@EBirthday", emp.EBirthday));
                     cmd.Parameters.Add(new OleDbParameter("@EFavourate", emp.EFavourate));
                     cmd.Parameters.Add(new OleDbParameter("@IsMVP", Convert.ToInt16(emp.IsMVP)));
                     cmd.Parameters.Add(new OleDbParameter("@ELevel", emp.ELevel));
@@ -124,7 +124,7 @@ namespace DalmeFen
                     cmd.Parameters.Add(new OleDbParameter("@ECompany", emp.ECompany));
                     cmd.Parameters.Add(new OleDbParameter("@EAge", emp.EAge));
                     cmd.Parameters.Add(new OleDbParameter("@ESchool", emp.ESchool));
-                    cmd.Parameters.Add(new OleDbParameter("@EBirthday", DBNull.Value));
+                    cmd.Parameters.Add(new OleDbParameter("@EBirthday", emp.EBirthday));
                     cmd.Parameters.Add(new OleDbParameter("@EFavourate", emp.EFavourate));
                     cmd.Parameters.Add(new OleDbParameter("@IsMVP", Convert.ToInt16(emp.IsMVP)));
                     cmd.Parameters.Add(new OleDbParameter("@ELevel", emp.ELevel));
