@@ -6,6 +6,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using DalmeFen;
 using DalmeFen.Common;
 using DalmeFen.Entity;
+using FirebirdSql.Data.FirebirdClient;
 
 namespace TestZENNOTIAPerformance
 {
@@ -194,7 +195,7 @@ namespace TestZENNOTIAPerformance
         }
 
         /// <summary>
-        /// A row that Firebird rejects (a name over VARCHAR(50)) rolls the whole TranOpt batch back.
+        /// A row that Firebird rejects (a name over VARCHAR(50)) rolls the whole TranOpt batch back, and the call throws.
         /// </summary>
         [TestMethod()]
         public void FBBatchTranOptRollsBackRejectedBatch()
@@ -202,7 +203,7 @@ namespace TestZENNOTIAPerformance
             Clear(true);
             IList<EmployeeInfo> lstInfo = CommonHelper.BuildEmployees(3);
             lstInfo[1].EName = new string('x', 51);
-            new FBBatchTranOptEmployeeAccess().Inserts(lstInfo);
+            Assert.ThrowsExactly<FbException>(() => new FBBatchTranOptEmployeeAccess().Inserts(lstInfo));
             Assert.AreEqual(0, Stored(true).Length);
 
             lstInfo = CommonHelper.BuildEmployees(2);
@@ -210,7 +211,7 @@ namespace TestZENNOTIAPerformance
             string[] before = Stored(true);
             lstInfo[0].EName = "M0";
             lstInfo[1].EName = new string('x', 51);
-            new FBBatchTranOptEmployeeAccess().Modifys(lstInfo);
+            Assert.ThrowsExactly<FbException>(() => new FBBatchTranOptEmployeeAccess().Modifys(lstInfo));
             CollectionAssert.AreEqual(before, Stored(true));
         }
         #endregion

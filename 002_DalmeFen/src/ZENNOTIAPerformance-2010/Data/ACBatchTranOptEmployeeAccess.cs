@@ -132,6 +132,7 @@ namespace DalmeFen
                 catch
                 {
                     trans.Rollback();
+                    throw;
                 }
             }
         }
@@ -218,6 +219,7 @@ namespace DalmeFen
                 catch
                 {
                     trans.Rollback();
+                    throw;
                 }
             }
         }
@@ -259,6 +261,7 @@ namespace DalmeFen
                 catch
                 {
                     trans.Rollback();
+                    throw;
                 }
             }
         }

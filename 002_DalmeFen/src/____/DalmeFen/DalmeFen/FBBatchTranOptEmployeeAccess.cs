@@ -135,6 +135,7 @@ namespace DalmeFen
                     catch
                     {
                         dbempTran.Rollback();
+                        throw;
                     }
                 }
                
@@ -217,6 +218,7 @@ namespace DalmeFen
                 catch
                 {
                     dbempTran.Rollback();
+                    throw;
                     
                 }
             }
@@ -255,6 +257,7 @@ namespace DalmeFen
                 catch
                 {
                     dbempTran.Rollback();
+                    throw;
                 }
             }
             finally
