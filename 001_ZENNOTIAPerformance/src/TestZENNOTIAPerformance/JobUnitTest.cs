@@ -78,33 +78,33 @@ namespace TestZENNOTIAPerformance
             return table.Rows.Cast<DataRow>().Select(r => (string)r["EName"]).OrderBy(n => n, StringComparer.Ordinal).ToArray();
         }
 
-        private static void SingleRow(bool fb, Func<IEmployeeAccess> dbOp)
+        private static void SingleRow(bool fb, IEmployeeAccess dbOp)
         {
             Clear(fb);
             EmployeeInfo first = CommonHelper.BuildEmployee();
             EmployeeInfo second = CommonHelper.BuildEmployee();
-            dbOp().Insert(first);
-            dbOp().Insert(second);
+            dbOp.Insert(first);
+            dbOp.Insert(second);
             Assert.AreEqual(1, first.EId);
             Assert.AreEqual(2, second.EId);
 
             second.EName = "M1";
             second.ETelephone = "T1";
             second.EBirthday = new DateTime(2000, 1, 1);
-            dbOp().Modify(second);
+            dbOp.Modify(second);
             CollectionAssert.AreEqual(new[] { "1:Name0:Tel0", "2:M1:T1" }, Stored(fb));
             CollectionAssert.AreEqual(new[] { first.EBirthday.Date, second.EBirthday }, Birthdays(fb));
 
-            Assert.IsNull(dbOp().QueryById(null));
-            dbOp().Delete(1);
+            Assert.IsNull(dbOp.QueryById(null));
+            dbOp.Delete(1);
             CollectionAssert.AreEqual(new[] { "2:M1:T1" }, Stored(fb));
         }
 
-        private static void Batch(bool fb, Func<IBatchEmployeeAccess> dbOp, string[] modified)
+        private static void Batch(bool fb, IBatchEmployeeAccess dbOp, string[] modified)
         {
             Clear(fb);
             IList<EmployeeInfo> lstInfo = CommonHelper.BuildEmployees(3);
-            dbOp().Inserts(lstInfo);
+            dbOp.Inserts(lstInfo);
             CollectionAssert.AreEqual(new[] { 1, 2, 3 }, lstInfo.Select(e => e.EId).ToArray());
             CollectionAssert.AreEqual(new[] { "1:Name0:Tel0", "2:Name1:Tel1", "3:Name2:Tel2" }, Stored(fb));
 
@@ -116,23 +116,23 @@ namespace TestZENNOTIAPerformance
                 changes[i].ETelephone = "T" + i;
                 changes[i].EBirthday = new DateTime(2000, 1, 1);
             }
-            dbOp().Modifys(changes);
+            dbOp.Modifys(changes);
             CollectionAssert.AreEqual(modified, Stored(fb));
             CollectionAssert.AreEquivalent(new[] { lstInfo[0].EBirthday.Date, changes[0].EBirthday, changes[0].EBirthday }, Birthdays(fb));
 
-            dbOp().Deletes(changes);
+            dbOp.Deletes(changes);
             CollectionAssert.AreEqual(new[] { modified[2] }, Stored(fb));
         }
 
-        private static void Query(bool fb, IBatchEmployeeAccess batch, Func<IEmployeeQuery> query)
+        private static void Query(bool fb, IBatchEmployeeAccess batch, IEmployeeQuery query)
         {
             Clear(fb);
             IList<EmployeeInfo> lstInfo = CommonHelper.BuildEmployees(3);
             lstInfo[2].EName = "Name10000";
             batch.Inserts(lstInfo);
-            CollectionAssert.AreEqual(new[] { "Name0", "Name1", "Name10000" }, Names(query().QueryEmployees(null)));
-            CollectionAssert.AreEqual(new[] { "Name1", "Name10000" }, Names(query().QueryEmployeesByLike(null)));
-            CollectionAssert.AreEqual(new[] { "Name10000" }, Names(query().QueryEmployeesByEqual(null)));
+            CollectionAssert.AreEqual(new[] { "Name0", "Name1", "Name10000" }, Names(query.QueryEmployees(null)));
+            CollectionAssert.AreEqual(new[] { "Name1", "Name10000" }, Names(query.QueryEmployeesByLike(null)));
+            CollectionAssert.AreEqual(new[] { "Name10000" }, Names(query.QueryEmployeesByEqual(null)));
         }
         #endregion
 
@@ -140,13 +140,13 @@ namespace TestZENNOTIAPerformance
         [TestMethod()]
         public void ACEmployeeAccessJob()
         {
-            SingleRow(false, () => new ACEmployeeAccess());
+            SingleRow(false, new ACEmployeeAccess());
         }
 
         [TestMethod()]
         public void FBEmployeeAccessJob()
         {
-            SingleRow(true, () => new FBEmployeeAccess());
+            SingleRow(true, new FBEmployeeAccess());
         }
 
         [TestMethod()]
@@ -161,37 +161,37 @@ namespace TestZENNOTIAPerformance
         [TestMethod()]
         public void ACBatchJob()
         {
-            Batch(false, () => new ACBatchEmployeeAccess(), ByRow);
+            Batch(false, new ACBatchEmployeeAccess(), ByRow);
         }
 
         [TestMethod()]
         public void ACBatchOptJob()
         {
-            Batch(false, () => new ACBatchOptEmployeeAccess(), ByEId);
+            Batch(false, new ACBatchOptEmployeeAccess(), ByEId);
         }
 
         [TestMethod()]
         public void ACBatchTranOptJob()
         {
-            Batch(false, () => new ACBatchTranOptEmployeeAccess(), ByRow);
+            Batch(false, new ACBatchTranOptEmployeeAccess(), ByRow);
         }
 
         [TestMethod()]
         public void FBBatchJob()
         {
-            Batch(true, () => new FBBatchEmployeeAccess(), ByRow);
+            Batch(true, new FBBatchEmployeeAccess(), ByRow);
         }
 
         [TestMethod()]
         public void FBBatchOptJob()
         {
-            Batch(true, () => new FBBatchOptEmployeeAccess(), ByRow);
+            Batch(true, new FBBatchOptEmployeeAccess(), ByRow);
         }
 
         [TestMethod()]
         public void FBBatchTranOptJob()
         {
-            Batch(true, () => new FBBatchTranOptEmployeeAccess(), ByEId);
+            Batch(true, new FBBatchTranOptEmployeeAccess(), ByEId);
         }
 
         /// <summary>
@@ -220,13 +220,13 @@ namespace TestZENNOTIAPerformance
         [TestMethod()]
         public void ACEmployeeQueryJob()
         {
-            Query(false, new ACBatchEmployeeAccess(), () => new ACEmployeeQuery());
+            Query(false, new ACBatchEmployeeAccess(), new ACEmployeeQuery());
         }
 
         [TestMethod()]
         public void FBEmployeeQueryJob()
         {
-            Query(true, new FBBatchEmployeeAccess(), () => new FBEmployeeQuery());
+            Query(true, new FBBatchEmployeeAccess(), new FBEmployeeQuery());
         }
         #endregion
     }

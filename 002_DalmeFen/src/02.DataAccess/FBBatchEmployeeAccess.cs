@@ -29,6 +29,7 @@ namespace DalmeFen
         /// </summary>
         public void Inserts(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection connection = DbConnect)
             {
                 connection.Open();
@@ -101,6 +102,7 @@ namespace DalmeFen
         /// </summary>
         public void Modifys(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             int eid = 1;
             using (IDbConnection connection = DbConnect)
             {
@@ -159,6 +161,7 @@ namespace DalmeFen
         /// </summary>
         public void Deletes(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection connection = DbConnect)
             {
                 connection.Open();

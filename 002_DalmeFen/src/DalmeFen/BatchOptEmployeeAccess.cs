@@ -25,6 +25,7 @@ namespace DalmeFen
 
         public void Inserts(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -108,6 +109,7 @@ namespace DalmeFen
 
         public void Modifys(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -170,6 +172,7 @@ namespace DalmeFen
 
         public void Deletes(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();

@@ -16,6 +16,7 @@ namespace DalmeFen {
         }
 
         public void Insert(EmployeeInfo employee) {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection connection = DbConnect) {
                 DbConnect.Open();
                 IDbCommand command = DbConnect.CreateCommand();
@@ -75,6 +76,7 @@ namespace DalmeFen {
         }
 
         public void Modify(EmployeeInfo employee) {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection connection = DbConnect) {
                 DbConnect.Open();
                 IDbCommand command = DbConnect.CreateCommand();
@@ -113,6 +115,7 @@ namespace DalmeFen {
         }
 
         public void Delete(int employeeId) {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection connection = DbConnect) {
                 DbConnect.Open();
                 IDbCommand command = DbConnect.CreateCommand();
@@ -124,6 +127,7 @@ namespace DalmeFen {
         }
 
         public EmployeeInfo QueryById(string condition) {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection connection = DbConnect) {
                 DbConnect.Open();
                 IDbCommand command = DbConnect.CreateCommand();

@@ -22,6 +22,7 @@ namespace DalmeFen {
         }
         
         public void Inserts(IList<EmployeeInfo> employees) {
+            this._DbConnect = DBFactory.BuildACDBCon();
             IDbConnection conn = this.DbConnect;
             try {
                 this.DbConnect.Open();
@@ -107,6 +108,7 @@ namespace DalmeFen {
         }
         
         public void Modifys(IList<EmployeeInfo> employees) {
+            this._DbConnect = DBFactory.BuildACDBCon();
             IDbConnection conn = this.DbConnect;
             try {
                 this.DbConnect.Open();
@@ -168,6 +170,7 @@ namespace DalmeFen {
         }
         
         public void Deletes(IList<EmployeeInfo> employees) {
+            this._DbConnect = DBFactory.BuildACDBCon();
             IDbConnection conn = this.DbConnect;
             try {
                 this.DbConnect.Open();

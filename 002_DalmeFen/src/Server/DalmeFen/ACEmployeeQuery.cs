@@ -34,6 +34,7 @@ namespace DalmeFen
         /// <returns>满足条件的员工数据集</returns>
         public DataTable QueryEmployees(string condtion)
         {
+            this._DbConnect = DBFactory.BuildACDBCon();
             DataSet tmpResult = new DataSet();
             using (IDbConnection con = this.DbConnect)
             {
@@ -49,6 +50,7 @@ namespace DalmeFen
 
         public DataTable QueryEmployeesByLike(string condtion)
         {
+            this._DbConnect = DBFactory.BuildACDBCon();
             DataSet tmpResult = new DataSet();
             using (IDbConnection con = this.DbConnect)
             {
@@ -64,6 +66,7 @@ namespace DalmeFen
 
         public DataTable QueryEmployeesByEqual(string condtion)
         {
+            this._DbConnect = DBFactory.BuildACDBCon();
             DataSet tmpResult = new DataSet();
             using (IDbConnection con = this.DbConnect)
             {

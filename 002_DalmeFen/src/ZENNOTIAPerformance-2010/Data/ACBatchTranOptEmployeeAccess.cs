@@ -28,6 +28,7 @@ namespace DalmeFen
 
         public void Inserts(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection conn = DbConnect)
             {
                 #region 变量声明
@@ -139,6 +140,7 @@ namespace DalmeFen
 
         public void Modifys(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection conn = DbConnect)
             {
                 #region 变量声明
@@ -226,6 +228,7 @@ namespace DalmeFen
 
         public void Deletes(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection conn = DbConnect)
             {
                 #region 变量声明

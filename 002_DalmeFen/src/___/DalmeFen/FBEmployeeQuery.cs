@@ -29,6 +29,7 @@ namespace DalmeFen
         /// <param name="condtion">条件</param>
         public DataTable QueryEmployees(string condtion)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             DataSet ds = new DataSet();
             using (IDbConnection dbCon = _DbConnect)
             {
@@ -52,6 +53,7 @@ namespace DalmeFen
         /// <param name="condtion">条件</param>
         public DataTable QueryEmployeesByLike(string condtion)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             DataSet ds = new DataSet();
             using (IDbConnection dbCon = _DbConnect)
             {
@@ -75,6 +77,7 @@ namespace DalmeFen
         /// <param name="condtion">条件</param>
         public DataTable QueryEmployeesByEqual(string condtion)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             DataSet ds = new DataSet();
             using (IDbConnection dbCon = _DbConnect)
             {

@@ -47,6 +47,7 @@ namespace DalmeFen
         /// <param name="employee">Employee Info</param>
         public void Insert(Entity.EmployeeInfo employee)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -116,6 +117,7 @@ namespace DalmeFen
         /// <param name="employee">Employee Info</param>
         public void Modify(Entity.EmployeeInfo employee)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -164,6 +166,7 @@ namespace DalmeFen
         /// <param name="employeeId">Employee Id</param>
         public void Delete(int employeeId)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -186,6 +189,7 @@ namespace DalmeFen
         /// <returns>null</returns>
         public Entity.EmployeeInfo QueryById(string condition)
         {
+            _DbConnect = DBFactory.BuildFBCBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();

@@ -40,6 +40,7 @@ namespace DalmeFen
         #region 方法部分
         public void Inserts(IList<EmployeeInfo> employees)
         {
+            this._DbConnect = DBFactory.BuildFBCBConn();
             #region 有生
             try
                 {
@@ -152,6 +153,7 @@ namespace DalmeFen
 
         public void Modifys(IList<EmployeeInfo> employees)
         {
+            this._DbConnect = DBFactory.BuildFBCBConn();
             //遍历
             //一个参数对应一条
             try
@@ -235,6 +237,7 @@ namespace DalmeFen
         
         public void  Deletes(IList<EmployeeInfo> employees)
         {
+            this._DbConnect = DBFactory.BuildFBCBConn();
             try
             {
                 DbConnect.Open();

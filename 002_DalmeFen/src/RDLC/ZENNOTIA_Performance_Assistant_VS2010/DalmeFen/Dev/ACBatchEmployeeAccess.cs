@@ -29,6 +29,7 @@ namespace DalmeFen
 
         public void Inserts(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -93,6 +94,7 @@ namespace DalmeFen
 
         public void Modifys(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection conn = this.DbConnect)
             {
                 int no = 1;
@@ -139,6 +141,7 @@ namespace DalmeFen
 
         public void Deletes(IList<EmployeeInfo> employees)
         {
+            _DbConnect = DBFactory.BuildACDBCon();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
