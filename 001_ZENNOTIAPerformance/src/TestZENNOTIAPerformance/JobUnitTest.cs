@@ -29,7 +29,7 @@ namespace TestZENNOTIAPerformance
         /// </summary>
         private static DataTable Run(bool fb, string sql)
         {
-            using (IDbConnection conn = fb ? DBFactory.BuildFBCBConn() : DBFactory.BuildACDBCon())
+            using (IDbConnection conn = fb ? DBFactory.BuildFBDBConn() : DBFactory.BuildACDBCon())
             {
                 conn.Open();
                 IDbCommand cmd = conn.CreateCommand();

@@ -13,7 +13,7 @@ namespace DalmeFen
             return new OleDbConnection(strConnString);
         }
 
-        internal static IDbConnection BuildFBCBConn()
+        internal static IDbConnection BuildFBDBConn()
         {
             string dbFile = System.Environment.GetEnvironmentVariable("DALMEFEN_FB_DB") ?? @"E:\Work\ZENNOTIAPerformance\DataBase\CCGDB.FDB";
             FbConnectionStringBuilder strBuilder = new FbConnectionStringBuilder();

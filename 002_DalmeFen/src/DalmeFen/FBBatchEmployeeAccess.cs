@@ -15,7 +15,7 @@ namespace DalmeFen
 
         public FBBatchEmployeeAccess()
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
         }
 
         protected override IDbConnection DbConnect
@@ -29,7 +29,7 @@ namespace DalmeFen
         /// </summary>
         public void Inserts(IList<EmployeeInfo> employees)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection connection = DbConnect)
             {
                 connection.Open();
@@ -102,7 +102,7 @@ namespace DalmeFen
         /// </summary>
         public void Modifys(IList<EmployeeInfo> employees)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             int eid = 1;
             using (IDbConnection connection = DbConnect)
             {
@@ -161,7 +161,7 @@ namespace DalmeFen
         /// </summary>
         public void Deletes(IList<EmployeeInfo> employees)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection connection = DbConnect)
             {
                 connection.Open();

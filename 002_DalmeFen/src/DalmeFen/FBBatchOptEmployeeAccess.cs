@@ -18,14 +18,14 @@ namespace DalmeFen
         /// </summary>
         public FBBatchOptEmployeeAccess()
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
         }
 
         protected override IDbConnection DbConnect => _DbConnect;
 
         public void Inserts(IList<EmployeeInfo> employees)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -109,7 +109,7 @@ namespace DalmeFen
 
         public void Modifys(IList<EmployeeInfo> employees)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -172,7 +172,7 @@ namespace DalmeFen
 
         public void Deletes(IList<EmployeeInfo> employees)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();

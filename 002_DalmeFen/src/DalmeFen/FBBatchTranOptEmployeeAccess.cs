@@ -23,7 +23,7 @@ namespace DalmeFen
 
         public FBBatchTranOptEmployeeAccess()
         {
-            this._DbConnect = DBFactory.BuildFBCBConn();
+            this._DbConnect = DBFactory.BuildFBDBConn();
         }
         
         #endregion 构造部分
@@ -40,7 +40,7 @@ namespace DalmeFen
         #region 方法部分
         public void Inserts(IList<EmployeeInfo> employees)
         {
-            this._DbConnect = DBFactory.BuildFBCBConn();
+            this._DbConnect = DBFactory.BuildFBDBConn();
             #region 有生
             try
                 {
@@ -153,7 +153,7 @@ namespace DalmeFen
 
         public void Modifys(IList<EmployeeInfo> employees)
         {
-            this._DbConnect = DBFactory.BuildFBCBConn();
+            this._DbConnect = DBFactory.BuildFBDBConn();
             //遍历
             //一个参数对应一条
             try
@@ -237,7 +237,7 @@ namespace DalmeFen
         
         public void  Deletes(IList<EmployeeInfo> employees)
         {
-            this._DbConnect = DBFactory.BuildFBCBConn();
+            this._DbConnect = DBFactory.BuildFBDBConn();
             try
             {
                 DbConnect.Open();

@@ -23,7 +23,7 @@ namespace DalmeFen
         /// </summary>
         public FBEmployeeAccess()
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
         }
 
         #region Override
@@ -47,7 +47,7 @@ namespace DalmeFen
         /// <param name="employee">Employee Info</param>
         public void Insert(Entity.EmployeeInfo employee)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -117,7 +117,7 @@ namespace DalmeFen
         /// <param name="employee">Employee Info</param>
         public void Modify(Entity.EmployeeInfo employee)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -166,7 +166,7 @@ namespace DalmeFen
         /// <param name="employeeId">Employee Id</param>
         public void Delete(int employeeId)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();
@@ -189,7 +189,7 @@ namespace DalmeFen
         /// <returns>null</returns>
         public Entity.EmployeeInfo QueryById(string condition)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             using (IDbConnection conn = this.DbConnect)
             {
                 conn.Open();

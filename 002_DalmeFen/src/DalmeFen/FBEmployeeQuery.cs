@@ -9,7 +9,7 @@ namespace DalmeFen
 
         public FBEmployeeQuery()
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
         }
 
         protected override IDbConnection DbConnect
@@ -29,7 +29,7 @@ namespace DalmeFen
         /// <param name="condtion">条件</param>
         public DataTable QueryEmployees(string condtion)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             DataSet ds = new DataSet();
             using (IDbConnection dbCon = _DbConnect)
             {
@@ -53,7 +53,7 @@ namespace DalmeFen
         /// <param name="condtion">条件</param>
         public DataTable QueryEmployeesByLike(string condtion)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             DataSet ds = new DataSet();
             using (IDbConnection dbCon = _DbConnect)
             {
@@ -77,7 +77,7 @@ namespace DalmeFen
         /// <param name="condtion">条件</param>
         public DataTable QueryEmployeesByEqual(string condtion)
         {
-            _DbConnect = DBFactory.BuildFBCBConn();
+            _DbConnect = DBFactory.BuildFBDBConn();
             DataSet ds = new DataSet();
             using (IDbConnection dbCon = _DbConnect)
             {
