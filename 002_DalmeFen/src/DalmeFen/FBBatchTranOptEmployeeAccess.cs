@@ -107,26 +107,26 @@ namespace DalmeFen
                     dbempCmd.Prepare();
                     try
                     {
-                        foreach (EmployeeInfo mm in employees)//遍历
+                        foreach (EmployeeInfo info in employees)//遍历
                         {
                             object result = dbempGenCmd.ExecuteScalar();//执行前面的取序列语句
-                            mm.EId = Convert.ToInt32(result == DBNull.Value ? 1 : result);
+                            info.EId = Convert.ToInt32(result == DBNull.Value ? 1 : result);
                             
                             //set 多个参数对应
-                            dbempCmd.Parameters["@Eid"] = new FbParameter("@Eid", mm.EId);
-                            dbempCmd.Parameters["@EName"] = new FbParameter("@EName", mm.EName);
-                            dbempCmd.Parameters["@ETelephone"] = new FbParameter("@ETelephone", mm.ETelephone);
-                            dbempCmd.Parameters["@EMobile"] = new FbParameter("@EMobile", mm.EMobile);
-                            dbempCmd.Parameters["@EAddress"] = new FbParameter("@EAddress", mm.EAddress);
-                            dbempCmd.Parameters["@EWork"] = new FbParameter("@EWork", mm.EWork);
-                            dbempCmd.Parameters["@ECompany"] = new FbParameter("@ECompany", mm.ECompany);
-                            dbempCmd.Parameters["@EAge"] = new FbParameter("@EAge", mm.EAge);
-                            dbempCmd.Parameters["@ESchool"] = new FbParameter("@ESchool", mm.ESchool);
-                            dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", mm.EBirthday);
-                            dbempCmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", mm.EFavourate);
-                            dbempCmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(mm.IsMVP));
-                            dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", mm.ELevel);
-                            dbempCmd.Parameters["@Enable_Flag"] = new FbParameter("@Enable_Flag", Convert.ToInt16(mm.Enable_Flag));
+                            dbempCmd.Parameters["@Eid"] = new FbParameter("@Eid", info.EId);
+                            dbempCmd.Parameters["@EName"] = new FbParameter("@EName", info.EName);
+                            dbempCmd.Parameters["@ETelephone"] = new FbParameter("@ETelephone", info.ETelephone);
+                            dbempCmd.Parameters["@EMobile"] = new FbParameter("@EMobile", info.EMobile);
+                            dbempCmd.Parameters["@EAddress"] = new FbParameter("@EAddress", info.EAddress);
+                            dbempCmd.Parameters["@EWork"] = new FbParameter("@EWork", info.EWork);
+                            dbempCmd.Parameters["@ECompany"] = new FbParameter("@ECompany", info.ECompany);
+                            dbempCmd.Parameters["@EAge"] = new FbParameter("@EAge", info.EAge);
+                            dbempCmd.Parameters["@ESchool"] = new FbParameter("@ESchool", info.ESchool);
+                            dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", info.EBirthday);
+                            dbempCmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", info.EFavourate);
+                            dbempCmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(info.IsMVP));
+                            dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", info.ELevel);
+                            dbempCmd.Parameters["@Enable_Flag"] = new FbParameter("@Enable_Flag", Convert.ToInt16(info.Enable_Flag));
                             int i = dbempCmd.ExecuteNonQuery();//执行脚本语句
 
                         }
@@ -196,22 +196,22 @@ namespace DalmeFen
                 dbempCmd.Prepare();
                 try
                 {
-                    foreach (EmployeeInfo mm in employees)
+                    foreach (EmployeeInfo info in employees)
                     {
-                        dbempCmd.Parameters["@EName"] = new FbParameter("@EName", mm.EName);
-                        dbempCmd.Parameters["@ETelephone"] = new FbParameter("@ETelephone", mm.ETelephone);
-                        dbempCmd.Parameters["@EMobile"] = new FbParameter("@EMobile", mm.EMobile);
-                        dbempCmd.Parameters["@EAddress"] = new FbParameter("@EAddress", mm.EAddress);
-                        dbempCmd.Parameters["@EWork"] = new FbParameter("@EWork", mm.EWork);
-                        dbempCmd.Parameters["@ECompany"] = new FbParameter("@ECompany", mm.ECompany);
-                        dbempCmd.Parameters["@EAge"] = new FbParameter("@EAge", mm.EAge);
-                        dbempCmd.Parameters["@ESchool"] = new FbParameter("@ESchool", mm.ESchool);
-                        dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", mm.EBirthday);
-                        dbempCmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", mm.EFavourate);
-                        dbempCmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(mm.IsMVP));
-                        dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", mm.ELevel);
-                        dbempCmd.Parameters["@Enable_Flag"] = new FbParameter("@Enable_Flag", Convert.ToInt16(mm.Enable_Flag));
-                        dbempCmd.Parameters["@Eid"] = new FbParameter("@Eid", mm.EId);
+                        dbempCmd.Parameters["@EName"] = new FbParameter("@EName", info.EName);
+                        dbempCmd.Parameters["@ETelephone"] = new FbParameter("@ETelephone", info.ETelephone);
+                        dbempCmd.Parameters["@EMobile"] = new FbParameter("@EMobile", info.EMobile);
+                        dbempCmd.Parameters["@EAddress"] = new FbParameter("@EAddress", info.EAddress);
+                        dbempCmd.Parameters["@EWork"] = new FbParameter("@EWork", info.EWork);
+                        dbempCmd.Parameters["@ECompany"] = new FbParameter("@ECompany", info.ECompany);
+                        dbempCmd.Parameters["@EAge"] = new FbParameter("@EAge", info.EAge);
+                        dbempCmd.Parameters["@ESchool"] = new FbParameter("@ESchool", info.ESchool);
+                        dbempCmd.Parameters["@EBirthday"] = new FbParameter("@EBirthday", info.EBirthday);
+                        dbempCmd.Parameters["@EFavourate"] = new FbParameter("@EFavourate", info.EFavourate);
+                        dbempCmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(info.IsMVP));
+                        dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", info.ELevel);
+                        dbempCmd.Parameters["@Enable_Flag"] = new FbParameter("@Enable_Flag", Convert.ToInt16(info.Enable_Flag));
+                        dbempCmd.Parameters["@Eid"] = new FbParameter("@Eid", info.EId);
                         int i = dbempCmd.ExecuteNonQuery();
 
                     }
