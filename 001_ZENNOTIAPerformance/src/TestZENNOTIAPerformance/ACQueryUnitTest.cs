@@ -37,7 +37,7 @@ namespace TestZENNOTIAPerformance
         /// 测试查询等于查找
         /// </summary>
         [TestMethod]
-        public void ACLikeEqual()
+        public void ACEqualQuery()
         {
             IEmployeeQuery employeeQuery = new ACEmployeeQuery();
             employeeQuery.QueryEmployeesByEqual(null);

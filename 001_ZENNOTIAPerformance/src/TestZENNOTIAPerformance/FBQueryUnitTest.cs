@@ -37,7 +37,7 @@ namespace TestZENNOTIAPerformance
         /// 测试查询等于查找
         /// </summary>
         [TestMethod]
-        public void FBLikeEqual()
+        public void FBEqualQuery()
         {
             IEmployeeQuery employeeQuery = new FBEmployeeQuery();
             employeeQuery.QueryEmployeesByEqual(null);
