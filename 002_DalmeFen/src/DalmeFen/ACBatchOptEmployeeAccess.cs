@@ -16,8 +16,7 @@ namespace DalmeFen {
         
         protected override IDbConnection DbConnect {
             get {
-                IDbConnection temp = this._DbConnect;
-                return temp;
+                return this._DbConnect;
             }
         }
         
@@ -81,8 +80,7 @@ namespace DalmeFen {
                 cmd.Prepare();
                 foreach (EmployeeInfo employeeparameter in employees) {
                     object maxValue = maxCmd.ExecuteScalar();
-                    employeeparameter.EId = Convert.ToInt32(((maxValue == DBNull.Value) 
-                                    ? 1 : maxValue));
+                    employeeparameter.EId = Convert.ToInt32(maxValue == DBNull.Value ? 1 : maxValue);
                     cmd.Parameters["@Eid"] = new OleDbParameter("@Eid", employeeparameter.EId);
                     cmd.Parameters["@EName"] = new OleDbParameter("@EName", employeeparameter.EName);
                     cmd.Parameters["@ETelephone"] = new OleDbParameter("@ETelephone", employeeparameter.ETelephone);
@@ -101,7 +99,7 @@ namespace DalmeFen {
                 }
             }
             finally {
-                if ((conn != null)) {
+                if (conn != null) {
                     conn.Dispose();
                 }
             }
@@ -163,7 +161,7 @@ namespace DalmeFen {
                 }
             }
             finally {
-                if ((conn != null)) {
+                if (conn != null) {
                     conn.Dispose();
                 }
             }
@@ -185,7 +183,7 @@ namespace DalmeFen {
                 }
             }
             finally {
-                if ((conn != null)) {
+                if (conn != null) {
                     conn.Dispose();
                 }
             }

@@ -122,7 +122,7 @@ namespace DalmeFen {
                 command.CommandType = CommandType.Text;
                 command.CommandText = "DELETE FROM employeeinfo WHERE eid = @EId";
                 command.Parameters.Add(new OleDbParameter("@EId", employeeId));
-                IDataReader reader = command.ExecuteReader();
+                command.ExecuteReader();
             }
         }
 
@@ -133,7 +133,7 @@ namespace DalmeFen {
                 IDbCommand command = DbConnect.CreateCommand();
                 command.CommandType = CommandType.Text;
                 command.CommandText = "SELECT * FROM employeeinfo WHERE eid = 1";
-                IDataReader reader = command.ExecuteReader();
+                command.ExecuteReader();
             }
             return null;
         }

@@ -41,8 +41,7 @@ namespace DalmeFen
                 IDbCommand cmd = con.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "SELECT * FROM employeeinfo_1";
-                OleDbCommand ACCmd = (OleDbCommand)cmd;
-                IDbDataAdapter adpter = new OleDbDataAdapter(ACCmd);
+                IDbDataAdapter adpter = new OleDbDataAdapter((OleDbCommand)cmd);
                 adpter.Fill(tmpResult);
             }
             return tmpResult.Tables[0];
@@ -57,8 +56,7 @@ namespace DalmeFen
                 IDbCommand cmd = con.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "SELECT * FROM employeeinfo WHERE EName like '%1%'";
-                OleDbCommand ACCmd = (OleDbCommand)cmd;
-                IDbDataAdapter adpter = new OleDbDataAdapter(ACCmd);
+                IDbDataAdapter adpter = new OleDbDataAdapter((OleDbCommand)cmd);
                 adpter.Fill(tmpResult);
             }
             return tmpResult.Tables[0];
@@ -73,8 +71,7 @@ namespace DalmeFen
                 IDbCommand cmd = con.CreateCommand();
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = "SELECT * FROM employeeinfo WHERE EName = 'Name10000'";
-                OleDbCommand ACCmd = (OleDbCommand)cmd;
-                IDbDataAdapter adpter = new OleDbDataAdapter(ACCmd);
+                IDbDataAdapter adpter = new OleDbDataAdapter((OleDbCommand)cmd);
                 adpter.Fill(tmpResult);
             }
             return tmpResult.Tables[0];

@@ -127,7 +127,7 @@ namespace DalmeFen
                             dbempCmd.Parameters["@IsMVP"] = new FbParameter("@IsMVP", Convert.ToInt16(info.IsMVP));
                             dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", info.ELevel);
                             dbempCmd.Parameters["@Enable_Flag"] = new FbParameter("@Enable_Flag", Convert.ToInt16(info.Enable_Flag));
-                            int i = dbempCmd.ExecuteNonQuery();//执行脚本语句
+                            dbempCmd.ExecuteNonQuery();//执行脚本语句
 
                         }
                         dbempTran.Commit();//commit:实施
@@ -212,7 +212,7 @@ namespace DalmeFen
                         dbempCmd.Parameters["@ELevel"] = new FbParameter("@ELevel", info.ELevel);
                         dbempCmd.Parameters["@Enable_Flag"] = new FbParameter("@Enable_Flag", Convert.ToInt16(info.Enable_Flag));
                         dbempCmd.Parameters["@Eid"] = new FbParameter("@Eid", info.EId);
-                        int i = dbempCmd.ExecuteNonQuery();
+                        dbempCmd.ExecuteNonQuery();
 
                     }
                     dbempTran.Commit();//实施
@@ -253,7 +253,7 @@ namespace DalmeFen
                     for (int eid = 1; eid <= employees.Count; eid++)
                     {
                         dbempCmd.Parameters["@EId"] = new FbParameter("@EId", eid);
-                        int i = dbempCmd.ExecuteNonQuery();
+                        dbempCmd.ExecuteNonQuery();
                     }
                     dbempTran.Commit();//实施
                 }

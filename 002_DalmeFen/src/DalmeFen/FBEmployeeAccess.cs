@@ -107,7 +107,7 @@ namespace DalmeFen
                 cmd.Parameters.Add(new FbParameter("@ELevel", employee.ELevel));
                 cmd.Parameters.Add(new FbParameter("@Enable_Flag", Convert.ToInt16(employee.Enable_Flag)));
 
-                int i = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
         }
 
@@ -156,7 +156,7 @@ namespace DalmeFen
                 cmd.Parameters.Add(new FbParameter("@Enable_Flag", Convert.ToInt16(employee.Enable_Flag)));
                 cmd.Parameters.Add(new FbParameter("@Eid", employee.EId));
 
-                int i = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
         }
 
@@ -178,7 +178,7 @@ namespace DalmeFen
 
                 cmd.Parameters.Add(new FbParameter("@Eid", employeeId));
 
-                int i = cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
         }
 
@@ -199,7 +199,7 @@ namespace DalmeFen
 
                 cmd.CommandText = @"SELECT * FROM employeeinfo WHERE eid = 1";
 
-                IDataReader reader = cmd.ExecuteReader();
+                cmd.ExecuteReader();
             }
 
             return null;

@@ -41,8 +41,7 @@ namespace DalmeFen
 
                 da.Fill(ds);
             }
-            DataTable dt = ds.Tables[0];
-            return dt;
+            return ds.Tables[0];
         }
         #endregion
 
@@ -65,8 +64,7 @@ namespace DalmeFen
 
                 da.Fill(ds);
             }
-            DataTable dt = ds.Tables[0];
-            return dt;
+            return ds.Tables[0];
         }
         #endregion
 
@@ -89,8 +87,7 @@ namespace DalmeFen
 
                 da.Fill(ds);
             }
-            DataTable dt = ds.Tables[0];
-            return dt;
+            return ds.Tables[0];
         }
         #endregion
     }
